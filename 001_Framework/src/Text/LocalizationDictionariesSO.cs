@@ -1,5 +1,4 @@
 using Framework.Common.Text;
-using Framework.SO;
 using UnityEngine;
 
 namespace Framework.Text

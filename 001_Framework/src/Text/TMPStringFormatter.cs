@@ -3,7 +3,6 @@ using Framework.Common;
 using Framework.Common.Display;
 using Framework.Common.Text;
 using Framework.Display;
-using Framework.Env;
 using Framework.Extensions;
 using Framework.Mvvm;
 using TMPro;

@@ -1,7 +1,6 @@
 using System;
 using Framework.Common;
 using Framework.Common.Text;
-using Framework.Env;
 using Framework.Mvvm;
 using TMPro;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Framework.Common;
-using Framework.Env;
 using TMPro;
 using UnityEngine;
 

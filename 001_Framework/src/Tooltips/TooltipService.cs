@@ -1,7 +1,6 @@
 using Framework.Assets;
 using Framework.Common;
 using Framework.Extensions;
-using Framework.UI;
 using UnityEngine;
 
 namespace Framework.Tooltips

@@ -1,6 +1,5 @@
 using Framework.Common;
 using Framework.Data;
-using Framework.Mvvm.Actions;
 using Framework.Popups;
 using Framework.Popups.Message;
 using Framework.Purchases;

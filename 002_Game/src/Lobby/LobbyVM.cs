@@ -1,7 +1,6 @@
 using Framework.Common.Data;
 using Framework.Common.Mvvm;
 using Framework.Mvvm;
-using Framework.Mvvm.Actions;
 using Framework.Popups.Message;
 using Framework.Text;
 using Game.Data;

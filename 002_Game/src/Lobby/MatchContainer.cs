@@ -1,6 +1,6 @@
+using Framework.Common;
 using Framework.Common.Data;
 using Framework.Mvvm;
-using Framework.Mvvm.Actions;
 using Framework.Popups;
 using Framework.Text;
 using Game.Multiplayer;

@@ -3,7 +3,6 @@ using Framework.Common;
 using Framework.Common.Data;
 using Framework.Data;
 using Framework.Mvvm;
-using Framework.Mvvm.Actions;
 using Framework.Popups;
 using Framework.Popups.Message;
 using Framework.Text;

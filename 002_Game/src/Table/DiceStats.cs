@@ -4,8 +4,6 @@ using Framework.Common;
 using Framework.Common.Data;
 using Framework.Common.Mvvm;
 using Framework.Mvvm;
-using Framework.Visualizables;
-using Game.Audio;
 using Game.Common.BinaryData;
 using Game.Common.Data;
 using Game.Data;
@@ -16,12 +14,6 @@ using Framework.Text;
 using Game.Languages;
 using Game.Common;
 using Framework.Extensions;
-using Game.Canvases;
-using Framework.Model;
-using Game.Visualizables;
-using Framework.Visualizables.ParticleEmission;
-using Framework.Visualizables.Spawners;
-using Framework.Extensions.Linq;
 using Framework.Data;
 
 namespace Game.Table

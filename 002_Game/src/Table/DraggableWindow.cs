@@ -1,8 +1,6 @@
 using Framework.Extensions;
 using Framework.Mvvm;
 using Framework.Touch;
-using Framework.Visualizables;
-using Game.Canvases;
 using Game.Common;
 using Game.Common.BinaryData;
 using Game.Common.Data;

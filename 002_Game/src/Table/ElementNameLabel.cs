@@ -45,7 +45,7 @@ namespace Game.Table
 					_text.rectTransform.sizeDelta = new Vector2(width, _textHeight);
 					_bg.size = new Vector2(width + 20, _textHeight + 16);
 
-					if (Model.UserId != 0)
+					if (Model.userId != 0)
 					{
 						var index = 0;
 						// The colour index is the owner's position among the non-spectator players
