@@ -1,0 +1,7 @@
+namespace Framework.Analytics
+{
+    public interface IAnalyticsProvider
+    {
+        void Initialize();
+    }
+}

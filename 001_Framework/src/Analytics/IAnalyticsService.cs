@@ -1,0 +1,8 @@
+namespace Framework.Analytics
+{
+    public interface IAnalyticsService
+    {
+        IAnalyticsService AddProvider(IAnalyticsProvider provider);
+        void Initialize();
+    }
+}

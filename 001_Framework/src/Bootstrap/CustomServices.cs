@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Framework
+{
+    public abstract class CustomServices : MonoBehaviour
+    {
+        public abstract void Init();
+    }
+}

@@ -1,0 +1,6 @@
+namespace Framework.Common.Commands
+{
+    public class CommandsManager
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Framework.Common
+{
+    public interface IInitialLoaderService
+    {
+        InitialLoaderModel Model { get; }
+        void Load();
+    }
+}

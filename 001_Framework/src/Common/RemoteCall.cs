@@ -1,0 +1,7 @@
+namespace Framework.Common
+{
+    public class RemoteCall
+    {
+        public bool IsDone { get; set; }
+    }
+}

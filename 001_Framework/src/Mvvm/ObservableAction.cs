@@ -1,0 +1,13 @@
+using System;
+
+namespace Framework.Mvvm
+{
+    public class ObservableAction : Observable<Action>
+    {
+    }
+
+
+    public class ObservableAction<T> : Observable<Action<T>>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Framework.Common.Mvvm;
+
+namespace Framework.Popups
+{
+    public class LoadingSpinnerModel : ObservableModel
+    {
+        public bool IsLoading;
+    }
+}

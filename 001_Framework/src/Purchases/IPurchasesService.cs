@@ -1,0 +1,6 @@
+namespace Framework.Purchases
+{
+    public interface IPurchasesService
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Framework.Ticker
+{
+    public interface IUpdate
+    {
+        void Update();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Game.Data
+{
+    [Serializable]
+    public class ModelPieceDataModel
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Game.Data
+{
+    [Serializable]
+    public class UserDataModel
+    {
+        public int id;
+        public string username;
+    }
+}

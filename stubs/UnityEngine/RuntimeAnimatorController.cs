@@ -1,0 +1,7 @@
+// Stand-in for Unity's RuntimeAnimatorController (UnityEngine): named by typeof only.
+namespace UnityEngine
+{
+	public class RuntimeAnimatorController : Object
+	{
+	}
+}

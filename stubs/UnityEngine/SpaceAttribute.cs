@@ -1,0 +1,8 @@
+// Stand-in for Unity's SpaceAttribute (UnityEngine): inspector spacing.
+namespace UnityEngine
+{
+	public class SpaceAttribute : System.Attribute
+	{
+		public readonly float height = 8;
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for Unity's Texture2D (UnityEngine): a texture of a given size.
+namespace UnityEngine
+{
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+// Stand-in for Unity's TooltipAttribute (UnityEngine): an inspector tooltip.
+namespace UnityEngine
+{
+	public class TooltipAttribute : System.Attribute
+	{
+		public readonly string tooltip;
+
+		public TooltipAttribute(string tooltip)
+		{
+			this.tooltip = tooltip;
+		}
+	}
+}
