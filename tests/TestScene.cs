@@ -62,12 +62,14 @@ namespace Tests
         }
 
         /// <summary>
-        /// The first scene's object, as the example builds it, with the Login and Lobby pages registered.
+        /// The first scene's object, as the example builds it; Login and Lobby pages not registered yet are
+        /// registered empty.
         /// </summary>
         protected static GameObject StartGame()
         {
-            Page("pages/Login.prefab");
-            Page("pages/Lobby.prefab");
+            foreach (var page in new[] { "pages/Login.prefab", "pages/Lobby.prefab" })
+                if (Resources.Load<GameObject>(page) == null)
+                    Page(page);
             var main = new GameObject("Main");
             main.SetActive(false);
             main.AddComponent<Bootstrap>();
