@@ -40,7 +40,7 @@ namespace UnityEngine.Networking
 			return new UnityWebRequest(uri, "POST") { _content = content };
 		}
 
-		public static string EscapeURL(string s) => Uri.EscapeDataString(s);
+		public static string EscapeURL(string s) => s == null ? null : Uri.EscapeDataString(s);
 
 		public UnityWebRequestAsyncOperation SendWebRequest()
 		{

@@ -1,4 +1,4 @@
-// Stand-in for TextMesh Pro's TMP_InputField (TMPro): focus, submit, cancel, a Caret child.
+// Stand-in for TextMesh Pro's TMP_InputField (TMPro): focus (taken in LateUpdate, as TMP does), submit, cancel, a Caret child.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -11,6 +11,7 @@ namespace TMPro
 		[SerializeField] private string _text = "";
 		[SerializeField] private GameObject _caret;
 		private string _originalText;
+		private bool _activate;
 
 		public UnityEvent<string> onValueChanged { get; set; } = new();
 		public UnityEvent<string> onEndEdit { get; set; } = new();
@@ -52,7 +53,7 @@ namespace TMPro
 			if (EventSystem.current.currentSelectedGameObject != gameObject)
 				Select();
 			else
-				Focus();
+				_activate = true;
 		}
 
 		public void DeactivateInputField()
@@ -67,12 +68,13 @@ namespace TMPro
 
 		internal void OnSelected()
 		{
-			Focus();
+			_activate = true;
 			onSelect.Invoke(_text);
 		}
 
 		internal void OnDeselected()
 		{
+			_activate = false;
 			DeactivateInputField();
 			onDeselect.Invoke(_text);
 		}
@@ -96,6 +98,13 @@ namespace TMPro
 		}
 
 		private void OnEnable() => SyncCaret();
+
+		private void LateUpdate()
+		{
+			if (_activate)
+				Focus();
+			_activate = false;
+		}
 
 		private void Update()
 		{
