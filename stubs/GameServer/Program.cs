@@ -1,4 +1,4 @@
-// Stand-in for the game's HTTP server: runs it until stdin closes or Ctrl+C.
+// Stand-in for the game's HTTP server: runs it until killed or Ctrl+C.
 using System;
 using System.IO;
 using System.Threading;
@@ -20,11 +20,6 @@ namespace GameServer
                 e.Cancel = true;
                 done.Set();
             };
-            new Thread(() =>
-            {
-                Console.In.ReadToEnd();
-                done.Set();
-            }) { IsBackground = true }.Start();
             done.Wait();
             server.Stop();
         }
