@@ -73,13 +73,19 @@ namespace PlayerIOClient
                         writer.Write(results[i] = _random.Next(1, faces + 1));
                     _rollsCount++;
                     Broadcast(new Message("Dice", message.GetInt(0), faces, string.Join(",", results)));
+                    Broadcast(GetRolls());
                 }
                 else if (message.Type == "DirectionalDice")
                     // A scatter die: two of its six faces are hits.
                     Broadcast(new Message("DirectionalDice", message.GetInt(0), _random.Next(360), _random.Next(6) < 2));
                 else if (message.Type == "DiceRolls")
-                    sender.Enqueue(new Message("DiceRolls", BitConverter.GetBytes(_rollsCount).Concat(_rolls.ToArray()).ToArray()));
+                    sender.Enqueue(GetRolls());
             }
+        }
+
+        private Message GetRolls()
+        {
+            return new Message("DiceRolls", BitConverter.GetBytes(_rollsCount).Concat(_rolls.ToArray()).ToArray());
         }
 
         private List<string> GetNames()
