@@ -23,169 +23,170 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Example;
-
-public static class Program
+namespace Example
 {
-    private const string Help = "set <obj> <observable> <value> | do <obj> <action|trigger> | show [<obj>] | console <command> | quit";
-    private static GameObject _main;
-    private static int _prompts, _popups;
-    private static string _pages = "";
-
-    public static void Main(string[] args)
+    public static class Program
     {
-        if (args.Length > 2)
-        {
-            PlayerPrefs.SetString("username", args[1]);
-            PlayerPrefs.SetString("password", args[2]);
-            PlayerPrefs.SetInt("autoLogin", 1);
-        }
-        var lines = new ConcurrentQueue<string>();
-        new Thread(() =>
-        {
-            for (var line = ""; line != "quit";)
-                lines.Enqueue(line = Console.ReadLine()?.Trim() ?? "quit");
-        }) { IsBackground = true }.Start();
-        Templates();
-        if (args.Length > 0)
-            Resources.Load<Settings>("Settings").ServerUrl = args[0];
-        _main = Go("Main", null, typeof(Bootstrap), typeof(GameCustomServices), typeof(InitialPageLoader));
-        _main.SetActive(true);
-        Console.WriteLine(Help);
-        for (var line = ""; line != "quit"; Thread.Sleep(50))
-        {
-            while (lines.TryDequeue(out line) && line != "quit")
-                Run(line);
-            Host.Frame(0.05f);
-            Report();
-        }
-        Host.Quit();
-    }
+        private const string Help = "set <obj> <observable> <value> | do <obj> <action|trigger> | show [<obj>] | console <command> | quit";
+        private static GameObject _main;
+        private static int _prompts, _popups;
+        private static string _pages = "";
 
-    private static void Run(string line)
-    {
-        var w = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries).Append("").ToArray();
-        try
+        public static void Main(string[] args)
         {
-            if (w[0] == "set" && w.Length > 3)
+            if (args.Length > 2)
             {
-                var o = Find(w[1], w[2]);
-                var t = o.GetValueType();
-                o.GetType().GetProperty("Value").SetValue(o, t == typeof(string) ? w[3]
-                    : t.IsEnum ? Enum.Parse(t, w[3], true) : Convert.ChangeType(w[3], t, CultureInfo.InvariantCulture));
+                PlayerPrefs.SetString("username", args[1]);
+                PlayerPrefs.SetString("password", args[2]);
+                PlayerPrefs.SetInt("autoLogin", 1);
             }
-            else if (w[0] == "do" && w.Length == 4)
+            var lines = new ConcurrentQueue<string>();
+            new Thread(() =>
             {
-                if (Find(w[1], w[2]) is ObservableTrigger trigger)
-                    trigger.Invoke();
-                else
-                    ((Action)Find(w[1], w[2]).GetValueObject())();
+                for (var line = ""; line != "quit";)
+                    lines.Enqueue(line = Console.ReadLine()?.Trim() ?? "quit");
+            }) { IsBackground = true }.Start();
+            Templates();
+            if (args.Length > 0)
+                Resources.Load<Settings>("Settings").ServerUrl = args[0];
+            _main = Go("Main", null, typeof(Bootstrap), typeof(GameCustomServices), typeof(InitialPageLoader));
+            _main.SetActive(true);
+            Console.WriteLine(Help);
+            for (var line = ""; line != "quit"; Thread.Sleep(50))
+            {
+                while (lines.TryDequeue(out line) && line != "quit")
+                    Run(line);
+                Host.Frame(0.05f);
+                Report();
             }
-            else if (w[0] == "show")
-                foreach (var b in Objects(w[1]))
+            Host.Quit();
+        }
+
+        private static void Run(string line)
+        {
+            var w = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries).Append("").ToArray();
+            try
+            {
+                if (w[0] == "set" && w.Length > 3)
                 {
-                    Console.WriteLine($"{b.name} ({b.GetType().Name})");
-                    foreach (var (name, v) in b.Observables.Where(_ => w[1] != ""))
-                    {
-                        var value = v.GetValueObject() ?? (v is ObservableTrigger ? "(trigger)" : "null");
-                        Console.WriteLine($"  {name} = {(value is IEnumerable e and not string ? $"[{e.Cast<object>().Count()} items]" : value)}");
-                    }
+                    var o = Find(w[1], w[2]);
+                    var t = o.GetValueType();
+                    o.GetType().GetProperty("Value").SetValue(o, t == typeof(string) ? w[3]
+                        : t.IsEnum ? Enum.Parse(t, w[3], true) : Convert.ChangeType(w[3], t, CultureInfo.InvariantCulture));
                 }
-            else if (w[0] == "console" && w.Length > 2)
-                GameConsole.Execute(line.Substring(7));
-            else if (w[0] != "")
-                Console.WriteLine(Help);
+                else if (w[0] == "do" && w.Length == 4)
+                {
+                    if (Find(w[1], w[2]) is ObservableTrigger trigger)
+                        trigger.Invoke();
+                    else
+                        ((Action)Find(w[1], w[2]).GetValueObject())();
+                }
+                else if (w[0] == "show")
+                    foreach (var b in Objects(w[1]))
+                    {
+                        Console.WriteLine($"{b.name} ({b.GetType().Name})");
+                        foreach (var (name, v) in b.Observables.Where(_ => w[1] != ""))
+                        {
+                            var value = v.GetValueObject() ?? (v is ObservableTrigger ? "(trigger)" : "null");
+                            Console.WriteLine($"  {name} = {(value is IEnumerable e and not string ? $"[{e.Cast<object>().Count()} items]" : value)}");
+                        }
+                    }
+                else if (w[0] == "console" && w.Length > 2)
+                    GameConsole.Execute(line.Substring(7));
+                else if (w[0] != "")
+                    Console.WriteLine(Help);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+            }
         }
-        catch (Exception e)
+
+        private static IEnumerable<ObservableBehaviour> Objects(string name) =>
+            UnityEngine.Object.FindObjectsOfType<ObservableBehaviour>().Where(b => name == "" || b.name == name || b.GetType().Name == name);
+
+        private static Observable Find(string name, string observable) =>
+            Objects(name).Select(b => b.Observables.GetValueOrDefault(observable)).FirstOrDefault(o => o != null)
+            ?? throw new ArgumentException($"no active {name} with {observable}");
+
+        // Prints the new pages, prompts and popups.
+        private static void Report()
         {
-            Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+            var pages = string.Join(", ", Enumerable.Range(0, _main.transform.childCount).Select(_main.transform.GetChild)
+                .Where(p => p.gameObject.activeSelf).Select(p => p.name));
+            if (pages != _pages)
+                Console.WriteLine("[page] " + (_pages = pages));
+            var prompts = Locator.Get<MessagePromptDeliveryService>().Model.Prompts;
+            foreach (var p in prompts.Skip(_prompts))
+                Console.WriteLine($"[prompt] {p.Title}: {p.Message}" + (p.Block ? " (blocks)" : ""));
+            _prompts = prompts.Count;
+            var popups = (Locator.Get<IPopupsStackService>() as PopupsStackService)?.Model.Popups ?? [];
+            foreach (var p in popups.Skip(_popups))
+                Console.WriteLine($"[popup] {p.GameObject.name} " + string.Join(", ", p.Model?.GetType().GetProperties().Select(i => i.Name + "=" + i.GetValue(p.Model)) ?? []));
+            _popups = popups.Count;
         }
+
+        private static void Templates()
+        {
+            var login = Go("Login");
+            Add<RegisterVM>(login);
+            Resources.AddPrefab("pages/Login.prefab", login);
+            var lobby = Go("Lobby");
+            var list = Add<LobbyList>(lobby, "Rooms");
+            list.Lobby = Add<LobbyVM>(lobby);
+            list.Rooms = Add<ActiveRoomsVM>(lobby);
+            Add<LatestModelsActivityVM>(lobby);
+            list.Item = Add<MatchContainer>(list.gameObject, "Match");
+            list.Item.gameObject.SetActive(false);
+            Host.SetField(list.Item, "_passwordPopup", new AssetSource("MatchPasswordPopup.prefab", "popups"));
+            Resources.AddPrefab("pages/Lobby.prefab", lobby);
+            var piece = Go("Piece");
+            var label = Add<ElementNameLabel>(piece);
+            Host.SetField(label, "_text", Add<TextMeshProUGUI>(label.gameObject));
+            Host.SetField(label, "_bg", Add<SpriteRenderer>(label.gameObject));
+            Host.SetField(label, "_colors", new[] { Color.red, Color.green });
+            Resources.AddPrefab("table/Piece.prefab", piece);
+            var table = Go("Table", null, typeof(ExtendedStandaloneInputModule), typeof(TableModelAdder));
+            var parts = Add<TableComponents>(table);
+            parts.Background = Add<SpriteRenderer>(table, "Background");
+            ((RectTransform)parts.Background.transform).sizeDelta = new Vector2(1920, 1080);
+            var board = Go("Board", table);
+            parts.Ground = Add<SpriteRenderer>(board, "Ground");
+            parts.TableElements = Go("TableElements", board).transform;
+            parts.SquaredLine = Go("SquaredLine", board).transform;
+            Host.SetField(table.GetComponent<TableModelAdder>(), "_piecePrefab", piece);
+            Add<DraggableWindow>(Go("DiceWindow", table, typeof(DiceRollerWindow), typeof(DiceStats)));
+            var scroll = Add<ScrollRect>(table, "ModelsList");
+            scroll.content = (RectTransform)Go("Content", scroll.gameObject).transform;
+            var icon = Add<RawImage>(table, "SelectIcon");
+            icon.rectTransform.sizeDelta = new Vector2(100, 100);
+            icon.gameObject.SetActive(false);
+            var dragAndDrop = scroll.gameObject.AddComponent<DragAndDropAddModel>();
+            Host.SetField(dragAndDrop, "_scrollRect", scroll);
+            Host.SetField(dragAndDrop, "_selectIcon", icon);
+            Host.SetField(dragAndDrop, "_addModelAtPosition", table.GetComponent<TableModelAdder>());
+            Resources.AddPrefab("pages/Table.prefab", table);
+            Resources.AddPrefab("popups/DeprecationPopup.prefab", Go("DeprecationPopup"));
+            Resources.AddPrefab("popups/MatchPasswordPopup.prefab", Go("MatchPasswordPopup"));
+            var tooltip = Go("Tooltip", null, typeof(Tooltip));
+            Host.SetField(tooltip.GetComponent<Tooltip>(), "_text", Add<TextMeshProUGUI>(tooltip));
+            Resources.AddPrefab("shared/misc/Tooltip.prefab", tooltip);
+        }
+
+        // An object with a RectTransform, under the parent; a root is built inactive.
+        private static GameObject Go(string name, GameObject parent = null, params Type[] components)
+        {
+            var o = new GameObject(name, typeof(RectTransform));
+            if (parent == null)
+                o.SetActive(false);
+            else
+                o.transform.SetParent(parent.transform, false);
+            foreach (var type in components)
+                o.AddComponent(type);
+            return o;
+        }
+
+        private static T Add<T>(GameObject parent, string name = null) where T : Component =>
+            Go(name ?? typeof(T).Name, parent, typeof(T)).GetComponent<T>();
     }
-
-    private static IEnumerable<ObservableBehaviour> Objects(string name) =>
-        UnityEngine.Object.FindObjectsOfType<ObservableBehaviour>().Where(b => name == "" || b.name == name || b.GetType().Name == name);
-
-    private static Observable Find(string name, string observable) =>
-        Objects(name).Select(b => b.Observables.GetValueOrDefault(observable)).FirstOrDefault(o => o != null)
-        ?? throw new ArgumentException($"no active {name} with {observable}");
-
-    // Prints the new pages, prompts and popups.
-    private static void Report()
-    {
-        var pages = string.Join(", ", Enumerable.Range(0, _main.transform.childCount).Select(_main.transform.GetChild)
-            .Where(p => p.gameObject.activeSelf).Select(p => p.name));
-        if (pages != _pages)
-            Console.WriteLine("[page] " + (_pages = pages));
-        var prompts = Locator.Get<MessagePromptDeliveryService>().Model.Prompts;
-        foreach (var p in prompts.Skip(_prompts))
-            Console.WriteLine($"[prompt] {p.Title}: {p.Message}" + (p.Block ? " (blocks)" : ""));
-        _prompts = prompts.Count;
-        var popups = (Locator.Get<IPopupsStackService>() as PopupsStackService)?.Model.Popups ?? [];
-        foreach (var p in popups.Skip(_popups))
-            Console.WriteLine($"[popup] {p.GameObject.name} " + string.Join(", ", p.Model?.GetType().GetProperties().Select(i => i.Name + "=" + i.GetValue(p.Model)) ?? []));
-        _popups = popups.Count;
-    }
-
-    private static void Templates()
-    {
-        var login = Go("Login");
-        Add<RegisterVM>(login);
-        Resources.AddPrefab("pages/Login.prefab", login);
-        var lobby = Go("Lobby");
-        var list = Add<LobbyList>(lobby, "Rooms");
-        list.Lobby = Add<LobbyVM>(lobby);
-        list.Rooms = Add<ActiveRoomsVM>(lobby);
-        Add<LatestModelsActivityVM>(lobby);
-        list.Item = Add<MatchContainer>(list.gameObject, "Match");
-        list.Item.gameObject.SetActive(false);
-        Host.SetField(list.Item, "_passwordPopup", new AssetSource("MatchPasswordPopup.prefab", "popups"));
-        Resources.AddPrefab("pages/Lobby.prefab", lobby);
-        var piece = Go("Piece");
-        var label = Add<ElementNameLabel>(piece);
-        Host.SetField(label, "_text", Add<TextMeshProUGUI>(label.gameObject));
-        Host.SetField(label, "_bg", Add<SpriteRenderer>(label.gameObject));
-        Host.SetField(label, "_colors", new[] { Color.red, Color.green });
-        Resources.AddPrefab("table/Piece.prefab", piece);
-        var table = Go("Table", null, typeof(ExtendedStandaloneInputModule), typeof(TableModelAdder));
-        var parts = Add<TableComponents>(table);
-        parts.Background = Add<SpriteRenderer>(table, "Background");
-        ((RectTransform)parts.Background.transform).sizeDelta = new Vector2(1920, 1080);
-        var board = Go("Board", table);
-        parts.Ground = Add<SpriteRenderer>(board, "Ground");
-        parts.TableElements = Go("TableElements", board).transform;
-        parts.SquaredLine = Go("SquaredLine", board).transform;
-        Host.SetField(table.GetComponent<TableModelAdder>(), "_piecePrefab", piece);
-        Add<DraggableWindow>(Go("DiceWindow", table, typeof(DiceRollerWindow), typeof(DiceStats)));
-        var scroll = Add<ScrollRect>(table, "ModelsList");
-        scroll.content = (RectTransform)Go("Content", scroll.gameObject).transform;
-        var icon = Add<RawImage>(table, "SelectIcon");
-        icon.rectTransform.sizeDelta = new Vector2(100, 100);
-        icon.gameObject.SetActive(false);
-        var dragAndDrop = scroll.gameObject.AddComponent<DragAndDropAddModel>();
-        Host.SetField(dragAndDrop, "_scrollRect", scroll);
-        Host.SetField(dragAndDrop, "_selectIcon", icon);
-        Host.SetField(dragAndDrop, "_addModelAtPosition", table.GetComponent<TableModelAdder>());
-        Resources.AddPrefab("pages/Table.prefab", table);
-        Resources.AddPrefab("popups/DeprecationPopup.prefab", Go("DeprecationPopup"));
-        Resources.AddPrefab("popups/MatchPasswordPopup.prefab", Go("MatchPasswordPopup"));
-        var tooltip = Go("Tooltip", null, typeof(Tooltip));
-        Host.SetField(tooltip.GetComponent<Tooltip>(), "_text", Add<TextMeshProUGUI>(tooltip));
-        Resources.AddPrefab("shared/misc/Tooltip.prefab", tooltip);
-    }
-
-    // An object with a RectTransform, under the parent; a root is built inactive.
-    private static GameObject Go(string name, GameObject parent = null, params Type[] components)
-    {
-        var o = new GameObject(name, typeof(RectTransform));
-        if (parent == null)
-            o.SetActive(false);
-        else
-            o.transform.SetParent(parent.transform, false);
-        foreach (var type in components)
-            o.AddComponent(type);
-        return o;
-    }
-
-    private static T Add<T>(GameObject parent, string name = null) where T : Component =>
-        Go(name ?? typeof(T).Name, parent, typeof(T)).GetComponent<T>();
 }

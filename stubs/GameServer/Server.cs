@@ -16,7 +16,6 @@ namespace GameServer
         private readonly string _url;
         private readonly string _dataFolder;
         private readonly List<JObject> _users = new List<JObject>();
-        private Thread _thread;
 
         public Server(string url, string dataFolder)
         {
@@ -28,30 +27,26 @@ namespace GameServer
         public void Start()
         {
             _listener.Start();
-            _thread = new Thread(Loop) { IsBackground = true };
-            _thread.Start();
+            new Thread(Loop) { IsBackground = true }.Start();
         }
 
         public void Stop()
         {
             _listener.Close();
-            _thread?.Join();
         }
 
         private void Loop()
         {
-            while (true)
+            while (_listener.IsListening)
             {
-                HttpListenerContext context;
                 try
                 {
-                    context = _listener.GetContext();
+                    Handle(_listener.GetContext());
                 }
                 catch (Exception)
                 {
-                    return;
+                    // Stopped, or the client left, while waiting or answering.
                 }
-                Handle(context);
             }
         }
 

@@ -8,7 +8,6 @@ namespace PlayerIOClient
         private readonly List<object> _values = new List<object>();
 
         public string Type { get; }
-        public int Count => _values.Count;
 
         public Message(string type, params object[] values)
         {

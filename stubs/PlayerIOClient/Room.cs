@@ -27,7 +27,7 @@ namespace PlayerIOClient
         public RoomInfo GetInfo()
         {
             lock (_connections)
-                return new RoomInfo { Id = Id, RoomType = RoomType, RoomData = new Dictionary<string, string>(_data), OnlineUsers = _connections.Count };
+                return new RoomInfo { Id = Id, RoomData = new Dictionary<string, string>(_data), OnlineUsers = _connections.Count };
         }
 
         public Connection Join(int userId, string username, string password, bool isSpectator)

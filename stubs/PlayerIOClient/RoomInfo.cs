@@ -6,7 +6,6 @@ namespace PlayerIOClient
     public class RoomInfo
     {
         public string Id { get; set; }
-        public string RoomType { get; set; }
         public Dictionary<string, string> RoomData { get; set; }
         public int OnlineUsers { get; set; }
     }

@@ -17,11 +17,9 @@ namespace UnityEngine
 		}
 
 		public static Color white => new(1, 1, 1);
-		public static Color black => new(0, 0, 0);
 		public static Color gray => new(0.5f, 0.5f, 0.5f);
 		public static Color red => new(1, 0, 0);
 		public static Color green => new(0, 1, 0);
-		public static Color yellow => new(1, 0.92156863f, 0.015686275f);
 
 		public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
 		public static bool operator !=(Color x, Color y) => !(x == y);

@@ -1,6 +1,4 @@
 // Stand-in for Unity's Component (UnityEngine): a part of a GameObject.
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -13,7 +11,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => _gameObject.GetComponent<T>();
 
-		public Component GetComponent(Type type) => _gameObject.GetComponent(type);
 
 		public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
 	}

@@ -3,11 +3,8 @@ namespace UnityEngine
 {
 	public class HeaderAttribute : System.Attribute
 	{
-		public readonly string header;
-
 		public HeaderAttribute(string header)
 		{
-			this.header = header;
 		}
 	}
 }

@@ -62,7 +62,6 @@ namespace UnityEngine
 			Resources.Reset();
 			EventSystem.current = null;
 			Time.time = Time.deltaTime = Time.smoothDeltaTime = 0;
-			Screen.width = 1920;
 			Screen.height = 1080;
 		}
 

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-		public static Touch GetTouch(int index) => touches[index];
 
 		public static void SetKey(KeyCode key, bool pressed)
 		{
@@ -25,7 +24,6 @@ namespace UnityEngine
 
 		public static void SetMouseButton(int button, bool pressed) => SetKey(KeyCode.Mouse0 + button, pressed);
 
-		public static void SetTouches(params Touch[] touches) => Input.touches = touches;
 
 		internal static void EndFrame()
 		{

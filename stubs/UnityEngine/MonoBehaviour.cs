@@ -20,7 +20,6 @@ namespace UnityEngine
 			return coroutine;
 		}
 
-		public void StopAllCoroutines() => Host._coroutines.RemoveAll(c => ReferenceEquals(c._owner, this));
 
 		internal void UpdateState()
 		{

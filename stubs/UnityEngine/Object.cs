@@ -65,8 +65,6 @@ namespace UnityEngine
 			return original is Component ? (Object)map[original] : clone;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original, null);
-
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
 
 		public static Object[] FindObjectsOfType(Type type)

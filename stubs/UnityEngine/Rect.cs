@@ -17,11 +17,9 @@ namespace UnityEngine
 		}
 
 		public float xMin => x;
-		public float yMin => y;
 		public float xMax => x + width;
 		public float yMax => y + height;
 		public Vector2 min => new(x, y);
 		public Vector2 max => new(xMax, yMax);
-		public Vector2 center => new(x + width / 2, y + height / 2);
 	}
 }

@@ -3,6 +3,5 @@ namespace UnityEngine
 {
 	public class SpaceAttribute : System.Attribute
 	{
-		public readonly float height = 8;
 	}
 }

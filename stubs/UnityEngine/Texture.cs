@@ -1,9 +1,7 @@
-// Stand-in for Unity's Texture (UnityEngine): an image size.
+// Stand-in for Unity's Texture (UnityEngine): an image.
 namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		[field: SerializeField] public int width { get; set; }
-		[field: SerializeField] public int height { get; set; }
 	}
 }

@@ -3,11 +3,8 @@ namespace UnityEngine
 {
 	public class TooltipAttribute : System.Attribute
 	{
-		public readonly string tooltip;
-
 		public TooltipAttribute(string tooltip)
 		{
-			this.tooltip = tooltip;
 		}
 	}
 }

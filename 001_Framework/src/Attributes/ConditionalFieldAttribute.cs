@@ -9,16 +9,8 @@ namespace Framework.Attributes
     [AttributeUsage(AttributeTargets.Field)]
     public class ConditionalFieldAttribute : Attribute
     {
-        public string Field { get; }
-        public object Value { get; }
-        public bool Inverse { get; }
-
-
         public ConditionalFieldAttribute(string field, object value, bool inverse = false)
         {
-            Field = field;
-            Value = value;
-            Inverse = inverse;
         }
     }
 }

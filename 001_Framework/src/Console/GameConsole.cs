@@ -12,9 +12,7 @@ namespace Framework.Console
     {
         private class Command
         {
-            public string Category;
             public Action<string> Callback;
-            public string Description;
         }
 
         private static readonly Dictionary<string, Command> _commands = new();
@@ -30,7 +28,7 @@ namespace Framework.Console
 
         public static void AddCallback(string category, string name, Action<string> callback, string description)
         {
-            _commands[name] = new Command { Category = category, Callback = callback, Description = description };
+            _commands[name] = new Command { Callback = callback };
         }
 
 

@@ -8,12 +8,8 @@ namespace Framework.Mvvm
     [AttributeUsage(AttributeTargets.Field)]
     public class ObservesAttribute : Attribute
     {
-        public Type[] Types { get; }
-
-
         public ObservesAttribute(params Type[] types)
         {
-            Types = types;
         }
     }
 }

@@ -7,6 +7,5 @@ namespace Framework.Tooltips
         bool IsOpened();
         void CloseTooltip();
         void OpenTooltip(string message, Vector2 position, Transform parent);
-        void SetPosition(Vector2 position);
     }
 }

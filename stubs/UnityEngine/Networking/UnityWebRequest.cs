@@ -11,7 +11,7 @@ namespace UnityEngine.Networking
 	{
 		public enum Result
 		{
-			InProgress, Success, ConnectionError, ProtocolError
+			Success = 1, ConnectionError, ProtocolError
 		}
 
 		private static readonly HttpClient _client = new();
@@ -31,7 +31,6 @@ namespace UnityEngine.Networking
 		public Result result { get; private set; }
 		public string error { get; private set; }
 		public long responseCode { get; private set; }
-		public bool isDone { get; private set; }
 
 		public static UnityWebRequest Post(string uri, string postData, string contentType)
 		{
@@ -60,7 +59,6 @@ namespace UnityEngine.Networking
 		{
 			(responseCode, downloadHandler.text, error) = _task.Result;
 			result = error == null ? Result.Success : responseCode == 0 ? Result.ConnectionError : Result.ProtocolError;
-			isDone = true;
 		}
 
 		private async Task<(long, string, string)> Send()

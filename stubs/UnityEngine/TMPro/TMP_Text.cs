@@ -10,7 +10,7 @@ namespace TMPro
 		private const float Advance = 10, LineHeight = 20;
 		[SerializeField] private string _text = "";
 		private TMP_TextInfo _textInfo = new();
-		internal Vector3[] _meshVertices;
+		private Vector3[] _meshVertices;
 
 		public string text
 		{
@@ -24,7 +24,6 @@ namespace TMPro
 			}
 		}
 
-		[field: SerializeField] public float fontSize { get; set; } = 36;
 		[field: SerializeField] public bool enableWordWrapping { get; set; } = true;
 		public bool havePropertiesChanged { get; set; }
 		public float preferredWidth => Size().x;
@@ -75,6 +74,7 @@ namespace TMPro
 
 		public void UpdateVertexData() => UpdateVertexData(TMP_VertexDataUpdateFlags.All);
 
+		// The edited vertices become the mesh that a renderer would draw.
 		public void UpdateVertexData(TMP_VertexDataUpdateFlags flags)
 		{
 			if ((flags & TMP_VertexDataUpdateFlags.Vertices) != 0)

@@ -1,4 +1,4 @@
-// Stands in for the GameAnalytics SDK (an outside service, not rebuilt): Initialize only records it and logs.
+// Stands in for the GameAnalytics SDK (an outside service, not rebuilt): Initialize only logs.
 using UnityEngine;
 
 namespace Framework.Analytics.Providers
@@ -8,8 +8,6 @@ namespace Framework.Analytics.Providers
         private string _gameKey;
         private string _userId;
 
-        public bool IsInitialized { get; private set; }
-
         public GameAnalyticsProvider(string gameKey, string secretKey, string userId)
         {
             _gameKey = gameKey;
@@ -18,7 +16,6 @@ namespace Framework.Analytics.Providers
 
         public void Initialize()
         {
-            IsInitialized = true;
             Debug.Log($"[Analytics] GameAnalytics initialised (game key {_gameKey}, user {_userId})");
         }
     }

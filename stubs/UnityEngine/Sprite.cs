@@ -1,7 +1,0 @@
-// Stand-in for Unity's Sprite (UnityEngine): an image asset.
-namespace UnityEngine
-{
-	public class Sprite : Object
-	{
-	}
-}
