@@ -18,7 +18,7 @@ namespace Framework.Common
                 var success = request.result == UnityWebRequest.Result.Success;
                 if (success)
                 {
-                    response = JSONParser.FromJsonString<T>(request.downloadHandler.text);
+                    response = JSONParser.FromJsonString<T>(request.downloadHandler.text, showErrors);
                     success = response != null;
                 }
 

@@ -10,12 +10,7 @@ namespace Framework.Console
     /// </summary>
     public static class GameConsole
     {
-        private class Command
-        {
-            public Action<string> Callback;
-        }
-
-        private static readonly Dictionary<string, Command> _commands = new();
+        private static readonly Dictionary<string, Action<string>> _commands = new();
 
         public static bool IsInitialized { get; private set; }
 
@@ -28,7 +23,7 @@ namespace Framework.Console
 
         public static void AddCallback(string category, string name, Action<string> callback, string description)
         {
-            _commands[name] = new Command { Callback = callback };
+            _commands[name] = callback;
         }
 
 
@@ -48,7 +43,7 @@ namespace Framework.Console
                 Debug.LogWarning($"[GameConsole] Unknown command '{line}'");
                 return false;
             }
-            _commands[found].Callback(line.Substring(found.Length).Trim());
+            _commands[found](line.Substring(found.Length).Trim());
             return true;
         }
     }

@@ -7,5 +7,6 @@ namespace Framework.Tooltips
         bool IsOpened();
         void CloseTooltip();
         void OpenTooltip(string message, Vector2 position, Transform parent);
+        void SetPosition(Vector2 position);
     }
 }

@@ -5,7 +5,7 @@ namespace Framework.Touch
 {
     public class TouchManager : MonoBehaviour
     {
-        public static int TOUCH_ID_MOUSE = -1;
+        public const int TOUCH_ID_MOUSE = -1;
 
         public bool disablePointerExitHandler;
         public Vector2 deltaMovementPosition;
