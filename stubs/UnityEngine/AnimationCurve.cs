@@ -33,18 +33,7 @@ namespace UnityEngine
 		{
 			if (_keys.Length == 0)
 				return 0;
-			float start = _keys[0].time, end = _keys[^1].time, span = end - start;
-			var mode = time < start ? preWrapMode : postWrapMode;
-			if (span > 0 && (time < start || time > end))
-			{
-				if (mode == WrapMode.Loop)
-					time = start + Repeat(time - start, span);
-				else if (mode == WrapMode.PingPong)
-				{
-					var t = Repeat(time - start, 2 * span);
-					time = start + (t > span ? 2 * span - t : t);
-				}
-			}
+			float start = _keys[0].time, end = _keys[^1].time;
 			if (time <= start)
 				return _keys[0].value;
 			if (time >= end)
@@ -56,7 +45,5 @@ namespace UnityEngine
 			float dt = b.time - a.time, s = (time - a.time) / dt, s2 = s * s, s3 = s2 * s;
 			return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * dt * a.outTangent + (3 * s2 - 2 * s3) * b.value + (s3 - s2) * dt * b.inTangent;
 		}
-
-		private static float Repeat(float t, float length) => t - MathF.Floor(t / length) * length;
 	}
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TMPro;
 
 namespace UnityEngine
 {
@@ -13,10 +12,6 @@ namespace UnityEngine
 		internal bool _detached;
 		private bool _activeSelf = true;
 		private bool _destroying;
-
-		public GameObject(string name) : this(name, false)
-		{
-		}
 
 		public GameObject(string name, params Type[] components) : this(name, false)
 		{
@@ -45,6 +40,8 @@ namespace UnityEngine
 			if (_activeSelf == value)
 				return;
 			_activeSelf = value;
+			if (!value)
+				Host._coroutines.RemoveAll(c => c._owner && c._owner.transform.IsChildOf(transform));
 			Refresh();
 		}
 
@@ -61,7 +58,6 @@ namespace UnityEngine
 			var component = (Component)Activator.CreateInstance(componentType, true);
 			Attach(component);
 			Serialized.Fill(component, 0);
-			(component as TMP_InputField)?.SyncCaret();
 			Refresh();
 			return component;
 		}

@@ -24,6 +24,8 @@ namespace UnityEngine
 
 		public static void SetMouseButton(int button, bool pressed) => SetKey(KeyCode.Mouse0 + button, pressed);
 
+		public static void SetTouches(params Touch[] value) => touches = value;
+
 
 		internal static void EndFrame()
 		{

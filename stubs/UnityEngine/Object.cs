@@ -73,8 +73,6 @@ namespace UnityEngine
 			foreach (var g in Host.Scene())
 				if (g.activeInHierarchy)
 				{
-					if (type.IsInstanceOfType(g))
-						found.Add(g);
 					found.AddRange(g._components.FindAll(type.IsInstanceOfType));
 				}
 			var result = (Object[])Array.CreateInstance(type, found.Count);

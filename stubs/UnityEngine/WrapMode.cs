@@ -3,6 +3,6 @@ namespace UnityEngine
 {
 	public enum WrapMode
 	{
-		Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8
+		Clamp = 1, ClampForever = 8
 	}
 }

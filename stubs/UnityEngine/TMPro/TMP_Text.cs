@@ -24,8 +24,7 @@ namespace TMPro
 			}
 		}
 
-		[field: SerializeField] public bool enableWordWrapping { get; set; } = true;
-		public bool havePropertiesChanged { get; set; }
+		public bool havePropertiesChanged { get; set; } = true;
 		public float preferredWidth => Size().x;
 		public float preferredHeight => Size().y;
 		public float renderedWidth => Size().x;
@@ -95,7 +94,7 @@ namespace TMPro
 		private List<(int start, int length)> Lines(string t)
 		{
 			var width = rectTransform.sizeDelta.x;
-			var max = enableWordWrapping && width > 0 ? Mathf.Max(1, (int)(width / Advance)) : int.MaxValue;
+			var max = width > 0 ? Mathf.Max(1, (int)(width / Advance)) : int.MaxValue;
 			var lines = new List<(int, int)>();
 			var start = 0;
 			foreach (var paragraph in t.Split('\n'))
