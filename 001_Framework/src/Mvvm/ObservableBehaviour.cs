@@ -9,16 +9,15 @@ namespace Framework.Mvvm
     {
         public T AddObservable<T>(string name, out T observable) where T : Observable, new()
         {
-            observable = new T();
-            Register(name, observable);
-            return observable;
+            observable = null;
+            return AddObservable(name, ref observable);
         }
 
 
         public Observable<T> AddObservable<T>(string name, out Observable<T> observable, T value)
         {
-            AddObservable(name, out observable).Value = value;
-            return observable;
+            observable = null;
+            return AddObservable(name, ref observable, value);
         }
 
 
