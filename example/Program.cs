@@ -10,6 +10,7 @@ using Framework;
 using Framework.Assets;
 using Framework.Common;
 using Framework.Console;
+using Framework.Data;
 using Framework.Mvvm;
 using Framework.Popups;
 using Framework.Popups.Message;
@@ -27,7 +28,7 @@ namespace Example
 {
     public static class Program
     {
-        private const string Help = "set <obj> <observable> <value> | do <obj> <action|trigger> | show [<obj>] | console <command> | quit";
+        private const string Help = "set <obj> <observable> <value> | do <obj> <action|trigger> [<json>] | pointer <x> <y> [down|up] | show [<obj>] | console <command> | quit";
         private static GameObject _main;
         private static int _prompts, _popups;
         private static string _pages = "";
@@ -50,12 +51,17 @@ namespace Example
             if (args.Length > 0)
                 Resources.Load<Settings>("Settings").ServerUrl = args[0];
             _main = Go("Main", null, typeof(Bootstrap), typeof(GameCustomServices), typeof(InitialPageLoader));
+            Place(_main.transform, 960, 540, 1920, 1080);
             _main.SetActive(true);
             Console.WriteLine(Help);
             for (var line = ""; line != "quit"; Thread.Sleep(50))
             {
                 while (lines.TryDequeue(out line) && line != "quit")
+                {
                     Run(line);
+                    if (line.StartsWith("pointer"))
+                        break;
+                }
                 Host.Frame(0.05f);
                 Report();
             }
@@ -74,12 +80,25 @@ namespace Example
                     o.GetType().GetProperty("Value").SetValue(o, t == typeof(string) ? w[3]
                         : t.IsEnum ? Enum.Parse(t, w[3], true) : Convert.ChangeType(w[3], t, CultureInfo.InvariantCulture));
                 }
-                else if (w[0] == "do" && w.Length == 4)
+                else if (w[0] == "do" && w.Length > 3)
                 {
-                    if (Find(w[1], w[2]) is ObservableTrigger trigger)
+                    var o = Find(w[1], w[2]);
+                    if (o is ObservableTrigger trigger)
                         trigger.Invoke();
+                    else if (w[3] == "")
+                        ((Action)o.GetValueObject())();
                     else
-                        ((Action)Find(w[1], w[2]).GetValueObject())();
+                    {
+                        var action = (Delegate)o.GetValueObject();
+                        var parse = typeof(JSONParser).GetMethod(nameof(JSONParser.FromJsonString)).MakeGenericMethod(action.Method.GetParameters()[0].ParameterType);
+                        action.DynamicInvoke(parse.Invoke(null, [w[3], true]));
+                    }
+                }
+                else if (w[0] == "pointer" && w.Length > 3)
+                {
+                    Input.mousePosition = new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture));
+                    if (w[3] != "")
+                        Input.SetMouseButton(0, w[3] == "down");
                 }
                 else if (w[0] == "show")
                     foreach (var b in Objects(w[1]))
@@ -90,6 +109,8 @@ namespace Example
                             var value = v.GetValueObject() ?? (v is ObservableTrigger ? "(trigger)" : "null");
                             Console.WriteLine($"  {name} = {(value is IEnumerable e and not string ? $"[{e.Cast<object>().Count()} items]" : value)}");
                         }
+                        if (w[1] != "")
+                            Console.WriteLine(Layout(b));
                     }
                 else if (w[0] == "console" && w.Length > 2)
                     GameConsole.Execute(line.Substring(7));
@@ -108,6 +129,15 @@ namespace Example
         private static Observable Find(string name, string observable) =>
             Objects(name).Select(b => b.Observables.GetValueOrDefault(observable)).FirstOrDefault(o => o != null)
             ?? throw new ArgumentException($"no active {name} with {observable}");
+
+        // Where an object is drawn, and the text on it or under it.
+        private static string Layout(Component c)
+        {
+            var r = (RectTransform)c.transform;
+            var text = c.GetComponentInChildren<TMP_Text>();
+            return string.Create(CultureInfo.InvariantCulture, $"  position = ({r.position.x:0.##}, {r.position.y:0.##}), scale = {r.localScale.x:0.##}, size = ({r.sizeDelta.x:0.##}, {r.sizeDelta.y:0.##})")
+                + (text != null ? $"\n  text = {text.text}" : "");
+        }
 
         // Prints the new pages, prompts and popups.
         private static void Report()
@@ -147,6 +177,7 @@ namespace Example
             Host.SetField(label, "_colors", new[] { Color.red, Color.green });
             Resources.AddPrefab("table/Piece.prefab", piece);
             var table = Go("Table", null, typeof(ExtendedStandaloneInputModule), typeof(TableModelAdder));
+            Place(table.transform, 0, 0, 1920, 1080);
             var parts = Add<TableComponents>(table);
             parts.Background = Add<SpriteRenderer>(table, "Background");
             ((RectTransform)parts.Background.transform).sizeDelta = new Vector2(1920, 1080);
@@ -155,11 +186,21 @@ namespace Example
             parts.TableElements = Go("TableElements", board).transform;
             parts.SquaredLine = Go("SquaredLine", board).transform;
             Host.SetField(table.GetComponent<TableModelAdder>(), "_piecePrefab", piece);
-            Add<DraggableWindow>(Go("DiceWindow", table, typeof(DiceRollerWindow), typeof(DiceStats)));
+            var dice = Go("DiceWindow", table, typeof(DiceRollerWindow), typeof(DiceStats));
+            Place(dice.transform, 560, 240, 400, 300);
+            var window = Add<DraggableWindow>(dice);
+            var resize = Add<TouchManager>(dice, "ResizeHandle");
+            Place(resize.transform, 200, 0, 40, 300);
+            resize.disablePointerExitHandler = true;
+            Host.SetField(window, "_resizeTouchManager", resize);
+            Host.SetField(window, "_minMaxWidth", new Vector2(300, 600));
             var scroll = Add<ScrollRect>(table, "ModelsList");
+            Place(scroll.transform, 0, -440, 1920, 200);
             scroll.content = (RectTransform)Go("Content", scroll.gameObject).transform;
+            Place(scroll.content, 540, 0, 3000, 200);
             var icon = Add<RawImage>(table, "SelectIcon");
             icon.rectTransform.sizeDelta = new Vector2(100, 100);
+            icon.raycastTarget = false;
             icon.gameObject.SetActive(false);
             var dragAndDrop = scroll.gameObject.AddComponent<DragAndDropAddModel>();
             Host.SetField(dragAndDrop, "_scrollRect", scroll);
@@ -184,6 +225,12 @@ namespace Example
             foreach (var type in components)
                 o.AddComponent(type);
             return o;
+        }
+
+        private static void Place(Transform t, float x, float y, float width, float height)
+        {
+            t.localPosition = new Vector3(x, y);
+            ((RectTransform)t).sizeDelta = new Vector2(width, height);
         }
 
         private static T Add<T>(GameObject parent, string name = null) where T : Component =>

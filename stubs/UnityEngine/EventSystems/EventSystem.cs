@@ -1,6 +1,7 @@
 // Stand-in for Unity's EventSystem (UnityEngine.EventSystems): selection and UI raycasts.
 using System.Collections.Generic;
 using TMPro;
+using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
 {
@@ -34,7 +35,8 @@ namespace UnityEngine.EventSystems
 			raycastResults.Clear();
 			var scene = Host.Scene();
 			for (var i = scene.Count - 1; i >= 0; i--)
-				if (scene[i].activeInHierarchy && scene[i].transform is RectTransform rect && rect.Contains(eventData.position))
+				if (scene[i].activeInHierarchy && scene[i].transform is RectTransform rect && rect.Contains(eventData.position)
+					&& scene[i].GetComponent<Graphic>()?.raycastTarget != false)
 					raycastResults.Add(new RaycastResult { gameObject = scene[i] });
 		}
 
