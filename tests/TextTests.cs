@@ -197,9 +197,11 @@ namespace Tests
             Assert.True(v[2].x - v[0].x > 10 && v[10].x == v[8].x);
             Frames(5);
             Assert.Equal(10, v[10].x - v[8].x, 3);
-            var sized = Make<TextAffectRectTransform>("abcdefghijklmno", 0, ("_affectWidth", true), ("_affectHeight", true), ("_maxSize", new Vector2(100, 0)));
+            var grown = Make<TextAffectRectTransform>("abcdefghij klmnopqr", 50, ("_affectWidth", true));
+            var capped = Make<TextAffectRectTransform>("abcdefghij klmnopqr", 50, ("_affectWidth", true), ("_affectHeight", true), ("_maxSize", new Vector2(120, 0)));
             Frames();
-            Assert.Equal(new Vector2(100, 40), ((RectTransform)sized.transform).sizeDelta);
+            Assert.Equal(new Vector2(190, 20), ((RectTransform)grown.transform).sizeDelta);
+            Assert.Equal(new Vector2(120, 40), ((RectTransform)capped.transform).sizeDelta);
         }
 
         [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for Unity's AnimationCurve (UnityEngine): Hermite keys with wrap modes.
+// Stand-in for Unity's AnimationCurve (UnityEngine): Hermite keys, clamped outside them (wrap modes are kept, not applied).
 using System;
 
 namespace UnityEngine

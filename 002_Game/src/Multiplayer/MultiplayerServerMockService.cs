@@ -5,7 +5,9 @@ using PlayerIOClient;
 
 namespace Game.Multiplayer
 {
-    // Needs no room server: one room of its own, in memory.
+    /// <summary>
+    /// Needs no room server: one room of its own, in memory.
+    /// </summary>
     public class MultiplayerServerMockService : MultiplayerServerService
     {
         private readonly Room _room = new Room("MockRoom", "UB2_v10", new Dictionary<string, string>

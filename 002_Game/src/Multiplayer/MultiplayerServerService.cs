@@ -7,7 +7,9 @@ using UnityEngine;
 
 namespace Game.Multiplayer
 {
-    // The signed-in user's link to the room server; the room's messages are pumped once a frame.
+    /// <summary>
+    /// The signed-in user's link to the room server; the room's messages are pumped once a frame.
+    /// </summary>
     public class MultiplayerServerService : IMultiplayerServerService, IUpdate
     {
         private Client _client;

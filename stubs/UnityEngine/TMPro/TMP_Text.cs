@@ -1,5 +1,6 @@
 // Stand-in for TextMesh Pro's TMP_Text (TMPro): fixed metrics: 10 units a character, 20 a line.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -25,7 +26,8 @@ namespace TMPro
 		}
 
 		public bool havePropertiesChanged { get; set; } = true;
-		public float preferredWidth => Size().x;
+		// Laid out without wrapping: the longest line, split only at "\n". The height wraps at the rect's width.
+		public float preferredWidth => (_text ?? "").Split('\n').Max(line => line.Length) * Advance;
 		public float preferredHeight => Size().y;
 		public float renderedWidth => Size().x;
 		public float renderedHeight => Size().y;
