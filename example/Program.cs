@@ -180,7 +180,7 @@ namespace Example
             Place(table.transform, 0, 0, 1920, 1080);
             var parts = Add<TableComponents>(table);
             parts.Background = Add<SpriteRenderer>(table, "Background");
-            ((RectTransform)parts.Background.transform).sizeDelta = new Vector2(1920, 1080);
+            Place(parts.Background.transform, 0, 0, 1920, 1080);
             var board = Go("Board", table);
             parts.Ground = Add<SpriteRenderer>(board, "Ground");
             parts.TableElements = Go("TableElements", board).transform;
