@@ -74,7 +74,7 @@ namespace Tests
 
             Assert.Contains("LobbyUB2_v10", Ids(Value<List<RoomInfo>>(vm, "UnfilteredRooms")));
             Assert.DoesNotContain("LobbyUB2_v10", Ids(all));
-            Assert.Contains("undated", Ids(all));
+            Assert.Equal("undated", Ids(all).Last());
             Assert.Equal(new[] { "league", "skirmish", "practice" }, Ids(all).Intersect(new[] { "practice", "skirmish", "league" }));
             Assert.False(Value<bool>(vm, "NoRoomsFound"));
             Assert.Equal(new[] { player }, Ids(Refresh("  qUILLON ")));
@@ -114,7 +114,8 @@ namespace Tests
             var popups = Locator.Get<IPopupsStackService>() as PopupsStackService;
             FramesUntil(() => popups.Model.Popups.Count > 0);
             var model = Assert.IsType<MatchPasswordModel>(popups.Model.Popups[0].Model);
-            Assert.Equal((locked, "Locked", "secret"), (model.RoomId, model.RoomName, model.Password));
+            Assert.Equal((locked, "Locked", null), (model.RoomId, model.RoomName, model.Password));
+            Assert.DoesNotContain("secret", rooms.First(r => r.Id == locked).RoomData.Values);
             Assert.Equal(1, fired);
         }
 
@@ -122,7 +123,7 @@ namespace Tests
         public void MatchContainerShowsTheHostFirstMarkedAndNamesStripped()
         {
             var match = Add<MatchContainer>();
-            match.Model = new RoomInfo { Id = "r", RoomData = new Dictionary<string, string> { { "name", "N" }, { "date", "D" }, { "playersNames", "Bo$2b$1,!Al$0i$3ce" }, { "password", "" } } };
+            match.Model = new RoomInfo { Id = "r", RoomData = new Dictionary<string, string> { { "name", "N" }, { "date", "D" }, { "playersNames", "Bo$2b$1,!Al$0i$3ce" }, { "hasPassword", "false" } } };
 
             Assert.Equal("<sprite index=0><color=yellow>Alice</color>\nBob", Value<string>(match, "_playersNames"));
             Assert.False(Value<bool>(match, "_hasPassword"));

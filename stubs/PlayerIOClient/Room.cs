@@ -27,7 +27,12 @@ namespace PlayerIOClient
         public RoomInfo GetInfo()
         {
             lock (_connections)
-                return new RoomInfo { Id = Id, RoomData = new Dictionary<string, string>(_data), OnlineUsers = _connections.Count };
+            {
+                // The password stays in the room, which checks it on join: clients learn only whether there is one.
+                var data = _data.Where(d => d.Key != "password").ToDictionary(d => d.Key, d => d.Value);
+                data["hasPassword"] = string.IsNullOrEmpty(_data.GetValueOrDefault("password")) ? "false" : "true";
+                return new RoomInfo { Id = Id, RoomData = data, OnlineUsers = _connections.Count };
+            }
         }
 
         public Connection Join(int userId, string username, string password, bool isSpectator)

@@ -68,20 +68,14 @@ namespace Game.Lobby
                     var xDate = DateTime.ParseExact(x.RoomData["date"], DATE_FORMAT, CultureInfo.InvariantCulture);
                     var yDate = DateTime.ParseExact(y.RoomData["date"], DATE_FORMAT, CultureInfo.InvariantCulture);
 
-                    if (xDate < yDate)
-                    {
-                        return 1;
-                    } else
-                    {
-                        return -1;
-                    }
+                    return yDate.CompareTo(xDate);
                 } else
                 {
                     return -1;
                 }
             }
 
-            return -1;
+            return y?.RoomData != null && y.RoomData.ContainsKey("date") ? 1 : 0;
         }
 
         private void OnListErrorCallback(PlayerIOError error)
@@ -92,7 +86,7 @@ namespace Game.Lobby
 
         public void ApplyFilter()
         {
-            if (Model.UnfilteredRooms != null && Model.UnfilteredRooms.Length > 0)
+            if (Model.UnfilteredRooms != null)
             {
                 Model.Filter = Model.Filter ?? "";
                 var filter = Model.Filter.ToLowerInvariant().Trim();

@@ -24,7 +24,6 @@ namespace Game.Lobby
         private ObservableAction _join;
 
         private string _roomId;
-        private string _password;
 
         public MatchContainer()
         {
@@ -42,8 +41,7 @@ namespace Game.Lobby
             _name.Value = M.RoomData["name"];
             _date.Value = M.RoomData["date"];
             _playersNames.Value = ParsePlayersNames(M.RoomData["playersNames"]);
-            _password = M.RoomData["password"];
-            _hasPassword.Value = !string.IsNullOrEmpty(_password);
+            _hasPassword.Value = M.RoomData["hasPassword"] == "true";
         }
 
         private string ParsePlayersNames(string s)
@@ -83,18 +81,18 @@ namespace Game.Lobby
 
         private void Join()
         {
-            if (_password == "")
+            if (!_hasPassword.Value)
             {
                 Connect();
             } else
             {
-                Locator.Get<IPopupsStackService>().AddPopup(_passwordPopup, new MatchPasswordModel() { RoomId = _roomId, RoomName = _name.Value, Password = _password });
+                Locator.Get<IPopupsStackService>().AddPopup(_passwordPopup, new MatchPasswordModel() { RoomId = _roomId, RoomName = _name.Value });
             }
         }
 
         private void Connect()
         {
-            PlayerIOHelper.JoinRoom(_roomId, _name.Value, _password, OnJoined);
+            PlayerIOHelper.JoinRoom(_roomId, _name.Value, "", OnJoined);
         }
 
         private void OnJoined(bool b)
