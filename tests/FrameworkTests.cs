@@ -51,6 +51,13 @@ namespace Tests
             Assert.Equal("<color=#FF0000>1,234,567</color>", Value<string>(formatter, "_string"));
             source.Number.Value = 42;
             Assert.Equal("<color=#FF0000>42</color>", Value<string>(formatter, "_string"));
+            Host.SetField(formatter, "_monoSpace", 0.5f);
+            source.Number.Value = 7;
+            Assert.Equal("<mspace=0.5em><color=#FF0000>7</color></mspace>", Value<string>(formatter, "_string"));
+            Host.SetField(formatter, "_modifyColor", false);
+            Host.SetField(formatter, "_monoSpace", 0f);
+            source.Number.Value = 8;
+            Assert.Equal("8", Value<string>(formatter, "_string"));
         }
 
         [Fact]
@@ -62,15 +69,17 @@ namespace Tests
             var text = go.AddComponent<TextMeshProUGUI>();
             var binder = go.AddComponent<TextBinder>();
             Host.SetField(binder, "_stringObserver", Bind<Observer>(source, "Text"));
-            Host.SetField(binder, "_paramsObservers", new[] { Bind<Observer>(source, "Number") });
+            var odds = Add<ObservableBehaviour>();
+            odds.AddObservable("Odds", out Observable<double> _, 2);
+            Host.SetField(binder, "_paramsObservers", new[] { Bind<Observer>(source, "Number"), Bind<Observer>(odds, "Odds") });
             go.SetActive(true);
-            source.Text.Value = "Rolled {0}";
+            source.Text.Value = "Rolled {0} of {1}";
             source.Number.Value = 5;
             Frames();
 
-            Assert.Equal("Rolled 5", text.text);
+            Assert.Equal("Rolled 5 of 2", text.text);
             source.Number.Value = 6;
-            Assert.Equal("Rolled 6", text.text);
+            Assert.Equal("Rolled 6 of 2", text.text);
         }
     }
 }

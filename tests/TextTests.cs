@@ -47,7 +47,7 @@ namespace Tests
             return c;
         }
 
-        private static TMP_InputField Field(float x, float y, Source s = null)
+        private static TMP_InputField Field(float x, float y, Source s = null, string name = "Text")
         {
             var go = new GameObject("F", typeof(RectTransform));
             go.SetActive(false);
@@ -58,7 +58,7 @@ namespace Tests
             f.textComponent = t;
             var b = go.AddComponent<InputFieldBinder>();
             if (s != null)
-                Host.SetField(b, "_stringObserver", Bind<Observer>(s, "Text"));
+                Host.SetField(b, "_stringObserver", Bind<Observer>(s, name));
             go.SetActive(true);
             return f;
         }
@@ -78,8 +78,8 @@ namespace Tests
             Assert.Equal("Cantidad", label.text);
             ((ObservableAction<string>)vm.Observables["SetLocalizationFromResources"]).Value("fr");
             Assert.Equal("Amount", label.text);
-            Assert.Equal("fr", Value<string>(vm, "Language"));
-            Assert.Equal("fr", PlayerPrefs.GetString("language"));
+            Assert.Equal("en", Value<string>(vm, "Language"));
+            Assert.Equal("en", PlayerPrefs.GetString("language"));
             Assert.True(GameConsole.Execute("Set Language en"));
             Assert.Equal("en", loc.GetLanguage());
             loc.RegisterToken("{name}", () => "Ann");
@@ -137,9 +137,11 @@ namespace Tests
             var act = Add<ObservableBehaviour>();
             act.AddObservable("Done", out ObservableAction _).Value = () => done++;
             var c = Make<CountdownTimeBinder>("", 0, ("_seconds", Bind<Observer>(s, "Number")), ("_onCompleteAction", Bind<ActionObserver>(act, "Done")));
+            var destroyed = Make<CountdownTimeBinder>("", 0, ("_seconds", Bind<Observer>(s, "Number")), ("_onCompleteAction", Bind<ActionObserver>(act, "Done")));
             Tick();
             s.Number.Value = 1;
             Assert.Equal("0m 01s", Value<string>(c, "_formattedString"));
+            UnityEngine.Object.Destroy(destroyed.gameObject);
             System.Threading.Thread.Sleep(1100);
             Tick(12);
             Assert.Equal("0m 00s", Value<string>(c, "_formattedString"));
@@ -176,6 +178,11 @@ namespace Tests
             Key(KeyCode.Tab);
             Key(KeyCode.Tab);
             Assert.True(c.isFocused);
+            var n = Field(300, 300, s, "Number");
+            Frames();
+            n.text = "-";
+            n.text = "-12";
+            Assert.Equal(-12, s.Number.Value);
         }
 
         [Fact]
@@ -197,6 +204,22 @@ namespace Tests
             Assert.True(v[2].x - v[0].x > 10 && v[10].x == v[8].x);
             Frames(5);
             Assert.Equal(10, v[10].x - v[8].x, 3);
+            s.Text.Value = "hide";
+            s.Text.Value = "show";
+            s.Text.Value = "hide";
+            s.Text.Value = "show";
+            Frames(2);
+            v = popped.textInfo.meshInfo[0].vertices;
+            Assert.Equal(v[8].x, v[10].x);
+            Frames(3);
+            popped.text = "abcdefgh";
+            Frames(10);
+            v = popped.textInfo.meshInfo[0].vertices;
+            Assert.Equal(10, v[30].x - v[28].x, 3);
+            s.Text.Value = "hide";
+            s.Text.Value = "show";
+            popped.gameObject.SetActive(false);
+            Assert.Equal(1, popped.GetComponent<CanvasGroup>().alpha);
             var grown = Make<TextAffectRectTransform>("abcdefghij klmnopqr", 50, ("_affectWidth", true));
             var capped = Make<TextAffectRectTransform>("abcdefghij klmnopqr", 50, ("_affectWidth", true), ("_affectHeight", true), ("_maxSize", new Vector2(120, 0)));
             Frames();

@@ -24,8 +24,6 @@ namespace UnityEngine
 
 		public int length => _keys.Length;
 
-		public Keyframe this[int index] => _keys[index];
-
 		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
 			new(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
 

@@ -20,6 +20,11 @@ namespace UnityEngine
 			return coroutine;
 		}
 
+		public void StopAllCoroutines()
+		{
+			Host._coroutines.RemoveAll(c => c._owner == this);
+		}
+
 
 		internal void UpdateState()
 		{

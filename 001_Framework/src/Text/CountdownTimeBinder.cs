@@ -92,6 +92,7 @@ namespace Framework.Text
         {
             _timeStamp.SafeDispose();
             _seconds.SafeDispose();
+            _tickerTimeout.SafeDispose();
         }
     }
 }

@@ -43,9 +43,9 @@ namespace Framework.Text
 
             if (_isRelativeDate)
             {
-                // A failed parse is not checked, so date falls back to default(DateTime) and is
-                // still shown as a relative past.
-                DateTime.TryParseExact(s, _dateFormatOrigin, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date);
+                // A date in another format is ignored, as empty input is.
+                if (!DateTime.TryParseExact(s, _dateFormatOrigin, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date))
+                    return;
                 var relativeDate = date.RelativePast();
                 _string.Value = relativeDate.Translate();
             }

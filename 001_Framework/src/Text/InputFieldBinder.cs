@@ -97,8 +97,8 @@ namespace Framework.Text
             {
                 if (_stringObserver.Observable.GetValueType() == typeof(string))
                     ((Observable<string>) _stringObserver.Observable).Value = s;
-                else if (_stringObserver.Observable.GetValueType() == typeof(int) && string.IsNullOrEmpty(s) == false)
-                    ((Observable<int>) _stringObserver.Observable).Value = Convert.ToInt32(s);
+                else if (_stringObserver.Observable.GetValueType() == typeof(int) && int.TryParse(s, out var i))
+                    ((Observable<int>) _stringObserver.Observable).Value = i;
             }
             
             // The change action fires only on user edits while focused, not on text set

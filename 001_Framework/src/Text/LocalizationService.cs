@@ -54,9 +54,8 @@ namespace Framework.Text
             {
                 Debug.LogWarning($"[Localization] Language '{language}' was not found, downloading 'en' instead!");
                 json = Resources.Load<TextAsset>($"Localization/{DefaultLanguage}");
+                language = DefaultLanguage;
             }
-            // The requested language name is stored even when the "en" file was loaded in its
-            // place.
             SetLocalization(language, JSONParser.FromJsonString<Dictionary<string, string>>(json.text, false));
         }
 

@@ -64,18 +64,17 @@ namespace Framework.Text
             if (_modifyColor)
             {
                 string color = DisplayUtils.ColorToHex(_color);
-                // The color tags are set only here. When monospace is also on, the next assignment
-                // replaces this value, so the color is lost.
-                _string.Value = "<color=#" + color + ">" + s + "</color>";
+                s = "<color=#" + color + ">" + s + "</color>";
             }
 
             // Monospace is applied only above 0.001 em, so 0 turns it off. Example: 0.6 gives
             // <mspace=0.6em>text</mspace>.
             if (_monoSpace > 0.001f)
             {
-                // With neither option on, _string is never set.
-                _string.Value = String.Format("<mspace={0}em>{1}</mspace>", _monoSpace, s);
+                s = String.Format("<mspace={0}em>{1}</mspace>", _monoSpace, s);
             }
+
+            _string.Value = s;
         }
 
         private void BindNumber(int i)

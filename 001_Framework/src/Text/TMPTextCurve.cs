@@ -1,3 +1,4 @@
+using System.Linq;
 using TMPro;
 using UnityEngine;
 
@@ -49,10 +50,9 @@ namespace Framework.Text
         {
             if (!_tmp || string.IsNullOrEmpty(_tmp.text) || _vertexCurve == null || _vertexCurve.length < 2)
                 return;
-            // Skips the work unless TMP properties, the scale, the second key's value or the text
-            // hash changed. Edits to other keys are not detected.
+            // Skips the work unless TMP properties, the scale, a key or the text hash changed.
             if (!_tmp.havePropertiesChanged && _oldCurveScale == _curveScale)
-                if (_oldCurve[1].value == _vertexCurve[1].value && _textHash == _tmp.text.GetHashCode())
+                if (_oldCurve.keys.SequenceEqual(_vertexCurve.keys) && _textHash == _tmp.text.GetHashCode())
                     return;
             _textHash = _tmp.text.GetHashCode();
             CurveText();

@@ -101,6 +101,8 @@ namespace Framework.Text
                 _scalers = null;
                 _hasInitialized = false;
             }
+            StopAllCoroutines();
+            _canvasGroup.alpha = 1;
             _play = false;
         }
 
@@ -118,7 +120,7 @@ namespace Framework.Text
                 TMP_TextInfo textInfo = _textComponent.textInfo;
                 _scalers = new System.Collections.Generic.List<Scaler>();
 
-                for (int i = 0; i < textInfo.characterInfo.Length; i++)
+                for (int i = 0; i < textInfo.characterCount; i++)
                 {
                     if (textInfo.characterInfo[i].isVisible)
                     {
@@ -213,6 +215,7 @@ namespace Framework.Text
                 {
                     _scalers = null;
                     InitScalers();
+                    scalersCompleted = 0;
                 }
                 else if (_hasInitialized && _scalers != null && Time.smoothDeltaTime < 0.5f)
                 {
@@ -234,11 +237,11 @@ namespace Framework.Text
                             float factorScaling = 0;
                             if (s.timeElapsed > 0)
                             {
-                                if (s.timeElapsed > _animationDurationPerChar)
+                                if (s.timeElapsed >= _animationDurationPerChar)
                                 {
                                     // Clamp scaler value to duration, end of animation for the specified character
                                     s.timeElapsed = _animationDurationPerChar;
-                                    // Counted once per character, when its time first passes the
+                                    // Counted once per character, when its time first reaches the
                                     // duration. When every character has finished, playback stops.
                                     scalersCompleted += 1;
                                 }

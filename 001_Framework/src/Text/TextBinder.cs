@@ -188,6 +188,12 @@ namespace Framework.Text
                             _textParams[i] = _paramsObservers[i].GetValue<int>().ToString();
                         }
                         else if (_paramsObservers[i].Observable.GetValueObject() != null &&
+                                 _paramsObservers[i].GetValueType() == typeof(double))
+                        {
+                            _textParams[i] = _paramsObservers[i].GetValue<double>()
+                                .ToString(System.Globalization.CultureInfo.CurrentCulture);
+                        }
+                        else if (_paramsObservers[i].Observable.GetValueObject() != null &&
                                  _paramsObservers[i].GetValueType() == typeof(float))
                         {
                             _textParams[i] = _paramsObservers[i].GetValue<float>()

@@ -110,17 +110,14 @@ namespace Framework.Text
                         // Each parameter is URL-escaped, for example a space becomes %20, so the
                         // result is meant for use in a URL.
                         _params[i] = UnityWebRequest.EscapeURL(newParams);
-
-                        // Update text with new params
-                        string newString = _string;
-                        if (_params != null)
-                        {
-                            // Formats after each parameter is filled. Parameters later in the
-                            // array are still null on that pass, and String.Format shows them as
-                            // empty text.
-                            _parsedString.Value = String.Format(newString, _params);
-                        }
                     }
+                }
+
+                // Update text with new params
+                string newString = _string;
+                if (_params != null)
+                {
+                    _parsedString.Value = String.Format(newString, _params);
                 }
             }
         }

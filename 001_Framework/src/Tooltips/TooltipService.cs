@@ -11,6 +11,7 @@ namespace Framework.Tooltips
         private Tooltip         _tooltip;
         private string          _message;
         private Vector2         _position;
+        private bool            _closed;
 
         private AssetSource _tooltipAssetSource = new("Tooltip.prefab", "shared/misc");
         
@@ -29,6 +30,7 @@ namespace Framework.Tooltips
 
         public void CloseTooltip()
         {
+            _closed = true;
             if (_tooltip != null && _tooltip.gameObject.activeSelf)
                 _tooltip.gameObject.SetActive(false);
         }
@@ -42,6 +44,7 @@ namespace Framework.Tooltips
         {
             _message = message;
             _position = position;
+            _closed = false;
             if (_tooltip == null)
             {
                 Debug.Log("Generating first tooltip");
@@ -67,7 +70,11 @@ namespace Framework.Tooltips
                 if (_tooltip != null)
                     _tooltip.SafeDestroy();
                 _tooltip = toolTip;
-                SetCurrentTooltip();
+                // Closed while it loaded: it stays hidden until the next OpenTooltip.
+                if (_closed)
+                    CloseTooltip();
+                else
+                    SetCurrentTooltip();
             }
         }
 
