@@ -93,16 +93,16 @@ namespace Framework.Text
 
                 // The pivot is the character's horizontal middle on its baseline. The quad is
                 // moved there, rotated, then moved back.
-                Vector3 charMidBasline = new Vector2((vertices[vertexIndex + 0].x + vertices[vertexIndex + 2].x) / 2
+                Vector3 charMidBaseline = new Vector2((vertices[vertexIndex + 0].x + vertices[vertexIndex + 2].x) / 2
                     , textInfo.characterInfo[i].baseLine);
-                vertices[vertexIndex + 0] += -charMidBasline;
-                vertices[vertexIndex + 1] += -charMidBasline;
-                vertices[vertexIndex + 2] += -charMidBasline;
-                vertices[vertexIndex + 3] += -charMidBasline;
+                vertices[vertexIndex + 0] += -charMidBaseline;
+                vertices[vertexIndex + 1] += -charMidBaseline;
+                vertices[vertexIndex + 2] += -charMidBaseline;
+                vertices[vertexIndex + 3] += -charMidBaseline;
 
                 // Normalized x across the rect. Example: rect -100..100 and mid x 50 gives 0.75.
                 // Zero rect width makes this NaN.
-                float zeroToOne = (charMidBasline.x - boundsMinX) / (boundsMaxX - boundsMinX);
+                float zeroToOne = (charMidBaseline.x - boundsMinX) / (boundsMaxX - boundsMinX);
                 // A small step forward to estimate the curve's slope numerically.
                 float zeroToOnePlus = zeroToOne + 0.0001f;
                 float curveY = _vertexCurve.Evaluate(zeroToOne) * _curveScale;
@@ -110,11 +110,11 @@ namespace Framework.Text
 
                 Vector3 horizontal = new Vector3(1, 0, 0);
                 Vector3 tangent = new Vector3(zeroToOnePlus * (boundsMaxX - boundsMinX) + boundsMinX, curveYPlus) -
-                                  new Vector3(charMidBasline.x, curveY);
+                                  new Vector3(charMidBaseline.x, curveY);
 
                 // Radians to degrees. Acos gives 0..180, and the sign of the cross product picks
                 // the rotation direction.
-                float dot = Mathf.Acos(Vector3.Dot(horizontal, tangent.normalized)) * 57.2957795f;
+                float dot = Mathf.Acos(Vector3.Dot(horizontal, tangent.normalized)) * Mathf.Rad2Deg;
                 float cross = Vector3.Cross(horizontal, tangent).z;
                 float angle = cross > 0 ? dot : 360 - dot;
 
@@ -124,10 +124,10 @@ namespace Framework.Text
                 vertices[vertexIndex + 1] = matrix.MultiplyPoint3x4(vertices[vertexIndex + 1]);
                 vertices[vertexIndex + 2] = matrix.MultiplyPoint3x4(vertices[vertexIndex + 2]);
                 vertices[vertexIndex + 3] = matrix.MultiplyPoint3x4(vertices[vertexIndex + 3]);
-                vertices[vertexIndex + 0] += charMidBasline;
-                vertices[vertexIndex + 1] += charMidBasline;
-                vertices[vertexIndex + 2] += charMidBasline;
-                vertices[vertexIndex + 3] += charMidBasline;
+                vertices[vertexIndex + 0] += charMidBaseline;
+                vertices[vertexIndex + 1] += charMidBaseline;
+                vertices[vertexIndex + 2] += charMidBaseline;
+                vertices[vertexIndex + 3] += charMidBaseline;
             }
 
             _tmp.UpdateVertexData();
