@@ -51,7 +51,7 @@ namespace Framework.Text
 
         private void Awake()
         {
-            _textComponent = GetComponent<TMPro.TMP_Text>();
+            _textComponent = GetComponent<TMP_Text>();
             // The CanvasGroup hides the text until the scalers have collapsed every glyph, so
             // there is no flash at full size.
             _canvasGroup = gameObject.GetOrAddComponent<CanvasGroup>();
@@ -196,9 +196,9 @@ namespace Framework.Text
             
             if (!_hasInitialized)
             {
-                TMP_TextInfo textInfo2 = _textComponent.textInfo;
+                TMP_TextInfo textInfo = _textComponent.textInfo;
                 // Reads characterInfo[0] without checking the character count.
-                while (textInfo2.meshInfo[textInfo2.characterInfo[0].materialReferenceIndex].vertices == null)
+                while (textInfo.meshInfo[textInfo.characterInfo[0].materialReferenceIndex].vertices == null)
                 {
                     yield return null;
                 }
@@ -219,17 +219,14 @@ namespace Framework.Text
                 }
                 else if (_hasInitialized && _scalers != null && Time.smoothDeltaTime < 0.5f)
                 {
-                    for (int i = _scalers.Count,
-                        j = 0;
-                        j < i;
-                        j++)
+                    for (int i = 0, j = _scalers.Count; i < j; i++)
                     {
                         if (_scalers == null)
                         {
                             continue;
                         }
 
-                        Scaler s = _scalers[j];
+                        Scaler s = _scalers[i];
 
                         if (s.timeElapsed < _animationDurationPerChar)
                         {

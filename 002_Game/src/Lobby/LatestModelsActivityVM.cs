@@ -37,11 +37,11 @@ namespace Game.Lobby
             Locator.Get<IRemoteCaller>().Call<ModelDataModel[]>(EndPoints.Model, request, OnLoadLatestModels);
         }
 
-        private void OnLoadLatestModels(ModelDataModel[] obj)
+        private void OnLoadLatestModels(ModelDataModel[] models)
         {
-            if(obj != null)
+            if(models != null)
             {
-                Model.Models = obj;
+                Model.Models = models;
                 Model.RaiseChange();
             }
         }

@@ -95,9 +95,9 @@ namespace Game.Lobby
             PlayerIOHelper.JoinRoom(_roomId, _name.Value, "", OnJoined);
         }
 
-        private void OnJoined(bool b)
+        private void OnJoined(bool joined)
         {
-            if (b)
+            if (joined)
             {
                 Locator.Get<LobbyService>().GoToTable();
             }

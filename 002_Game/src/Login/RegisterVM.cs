@@ -69,19 +69,19 @@ namespace Game.Login
             }
         }
 
-        private void OnRegisterDataResponse(Dictionary<string, string> obj)
+        private void OnRegisterDataResponse(Dictionary<string, string> response)
         {
-            if (obj != null)
+            if (response != null)
             {
-                if (obj.ContainsKey("error_code"))
+                if (response.ContainsKey("error_code"))
                 {
-                    if(obj["error_code"] == "username_already_used")
+                    if(response["error_code"] == "username_already_used")
                     {
                         MessagePromptModel prompt = new MessagePromptModel(Languages.Words.error.Localize(), Languages.Words.usernameAlreadyUsed.Localize(),
                             false);
                         Locator.Get<MessagePromptDeliveryService>().Deliver(prompt);
                     }
-                    else if(obj["error_code"] == "email_already_used")
+                    else if(response["error_code"] == "email_already_used")
                     {
                         MessagePromptModel prompt = new MessagePromptModel(Languages.Words.error.Localize(), Languages.Words.emailAlreadyUsed.Localize(),
                             false);

@@ -103,37 +103,37 @@ namespace Game.Table
 
 				Dictionary<int, PlayerRollerData> diceRollDictionary = new Dictionary<int, PlayerRollerData>();
 
-				foreach (var diceRolllData in diceRolls.diceRolls)
+				foreach (var diceRollData in diceRolls.diceRolls)
 				{
 					// A user id that is missing from the chat player list is shown as "UserId: n".
-					string playerName = string.Format("UserId: {0}", diceRolllData.userId);
-					if (userIdNames.ContainsKey(diceRolllData.userId))
+					string playerName = string.Format("UserId: {0}", diceRollData.userId);
+					if (userIdNames.ContainsKey(diceRollData.userId))
 					{
-						playerName = userIdNames[diceRolllData.userId];
+						playerName = userIdNames[diceRollData.userId];
 					}
-					if (!diceRollDictionary.ContainsKey(diceRolllData.userId))
+					if (!diceRollDictionary.ContainsKey(diceRollData.userId))
 					{
-						diceRollDictionary[diceRolllData.userId] = new PlayerRollerData()
+						diceRollDictionary[diceRollData.userId] = new PlayerRollerData()
 						{
 							username = playerName,
 							diceRollOccurrences = new Dictionary<int, DiceRollOccurrencesData>()
 						};
 					}
 
-					if (!diceRollDictionary[diceRolllData.userId].diceRollOccurrences.ContainsKey(diceRolllData.faces))
+					if (!diceRollDictionary[diceRollData.userId].diceRollOccurrences.ContainsKey(diceRollData.faces))
 					{
-						diceRollDictionary[diceRolllData.userId].diceRollOccurrences[diceRolllData.faces] = new DiceRollOccurrencesData()
+						diceRollDictionary[diceRollData.userId].diceRollOccurrences[diceRollData.faces] = new DiceRollOccurrencesData()
 						{
-							faces = diceRolllData.faces,
-							occurrences = new List<int>(new int[diceRolllData.faces])
+							faces = diceRollData.faces,
+							occurrences = new List<int>(new int[diceRollData.faces])
 						};
 					}
 
-					diceRollDictionary[diceRolllData.userId].diceRollOccurrences[diceRolllData.faces].amount += diceRolllData.results.Count;
-					foreach (int dieRoll in diceRolllData.results)
+					diceRollDictionary[diceRollData.userId].diceRollOccurrences[diceRollData.faces].amount += diceRollData.results.Count;
+					foreach (int dieRoll in diceRollData.results)
 					{
 						// This assumes every result lies in 1..faces; any other value throws.
-						diceRollDictionary[diceRolllData.userId].diceRollOccurrences[diceRolllData.faces].occurrences[dieRoll - 1]++;
+						diceRollDictionary[diceRollData.userId].diceRollOccurrences[diceRollData.faces].occurrences[dieRoll - 1]++;
 					}
 				}
 
