@@ -46,8 +46,7 @@ namespace Framework.Text
                 // A date in another format is ignored, as empty input is.
                 if (!DateTime.TryParseExact(s, _dateFormatOrigin, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date))
                     return;
-                var relativeDate = date.RelativePast();
-                _string.Value = relativeDate.Translate();
+                _string.Value = date.RelativePast().Translate();
             }
             else
                 _string.Value = DateTime.ParseExact(s, _dateFormatOrigin, CultureInfo.InvariantCulture).ToString(_dateFormatResult);

@@ -114,10 +114,9 @@ namespace Framework.Text
                 }
 
                 // Update text with new params
-                string newString = _string;
                 if (_params != null)
                 {
-                    _parsedString.Value = String.Format(newString, _params);
+                    _parsedString.Value = String.Format(_string, _params);
                 }
             }
         }

@@ -143,7 +143,7 @@ namespace Game.Table
 						{
 							// The drop point is converted into the ground parent's local space,
 							// which is the space AddModel expects.
-							_dropPosition = (Vector2)Locator.Get<TableComponents>().Ground.transform.parent.InverseTransformPoint(TouchManager.GetTouchPosition(TouchManager.TOUCH_ID_MOUSE));
+							_dropPosition = Locator.Get<TableComponents>().Ground.transform.parent.InverseTransformPoint(TouchManager.GetTouchPosition(TouchManager.TOUCH_ID_MOUSE));
 
 							_addModelAtPosition.GetComponent<IAddModelAtPosition>().AddModel(_selectedModel, _dropPosition);
 						}

@@ -78,9 +78,7 @@ namespace Game.Table
 		private void ToggleIncreasedScale()
 		{
 			_increasedScale = !_increasedScale;
-			var scale = 1 * (_increasedScale ? 1.5f : 1);
-			scale *= 0.7f;
-			Window.SetScale(scale);
+			Window.SetScale(0.7f * (_increasedScale ? 1.5f : 1));
 		}
 
 		private void TogglePin()
