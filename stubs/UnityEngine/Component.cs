@@ -11,7 +11,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => _gameObject.GetComponent<T>();
 
-
 		public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
 	}
 }

@@ -26,7 +26,6 @@ namespace UnityEngine
 
 		public static void SetTouches(params Touch[] value) => touches = value;
 
-
 		internal static void EndFrame()
 		{
 			_down.Clear();

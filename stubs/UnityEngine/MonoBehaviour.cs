@@ -25,7 +25,6 @@ namespace UnityEngine
 			Host._coroutines.RemoveAll(c => c._owner == this);
 		}
 
-
 		internal void UpdateState()
 		{
 			if (_destroyed)

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public class ScriptableObject : Object
 	{
-
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			var asset = (ScriptableObject)Activator.CreateInstance(type, true);

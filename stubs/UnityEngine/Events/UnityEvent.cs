@@ -9,7 +9,6 @@ namespace UnityEngine.Events
 
 		public void AddListener(Action<T0> call) => _calls += call;
 
-
 		public void Invoke(T0 arg0) => _calls?.Invoke(arg0);
 	}
 }
